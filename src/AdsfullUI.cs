@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AdsfullUI : MonoBehaviour
+{
+	public void ClickNo ()
+	{
+		gameObject.SetActive (false);
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LanguageOptionUI : MonoBehaviour
+{
+	public static bool isShownSelectLanguage = false;
+}
