@@ -98,16 +98,20 @@ namespace UnityEngine {
 
 		public static void frame(float seconds, KeyCode? key = null) {
 			if (key != null) Input.down.Add(key.Value);
-			var live = objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+			var live = behaviours();
 			foreach (var b in live.Where(b => !b.started)) {
 				b.started = true;
 				b.call("Start");
 			}
 			live.ForEach(b => b.call("Update"));
 			time += seconds;
-			objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList().ForEach(b => b.runCalls());
+			// Taken again: Update may have shown or made objects.
+			behaviours().ForEach(b => b.runCalls());
 			Input.down.Clear();
 		}
+
+		static List<MonoBehaviour> behaviours() =>
+			objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 
 		// A new scene: every object of the old one is destroyed.
 		public static void clear() => objects.ToList().ForEach(Object.Destroy);
