@@ -34,9 +34,9 @@ public class StageLoader : MonoBehaviour {
             // search each items
             string[] nextResult = result[i].Split("|"[0]);
             Vector3 v = new Vector3(
-                (float)System.Convert.ToDecimal(nextResult[1]),
-                (float)System.Convert.ToDecimal(nextResult[2]),
-                (float)System.Convert.ToDecimal(nextResult[3])
+                (float)System.Convert.ToDecimal(nextResult[1], System.Globalization.CultureInfo.InvariantCulture),
+                (float)System.Convert.ToDecimal(nextResult[2], System.Globalization.CultureInfo.InvariantCulture),
+                (float)System.Convert.ToDecimal(nextResult[3], System.Globalization.CultureInfo.InvariantCulture)
             );
             GameObject g = Instantiate(this.itemPrefabs[System.Convert.ToInt32(nextResult[0])], v, Quaternion.identity);
             // Only the first matching component receives the item JSON, so this check order
@@ -88,9 +88,9 @@ public class StageLoader : MonoBehaviour {
             // search each items
             string[] nextResult = result[i].Split("|"[0]);
             Vector3 v = new Vector3(
-                (float)System.Convert.ToDecimal(nextResult[1]),
-                (float)System.Convert.ToDecimal(nextResult[2]),
-                (float)System.Convert.ToDecimal(nextResult[3])
+                (float)System.Convert.ToDecimal(nextResult[1], System.Globalization.CultureInfo.InvariantCulture),
+                (float)System.Convert.ToDecimal(nextResult[2], System.Globalization.CultureInfo.InvariantCulture),
+                (float)System.Convert.ToDecimal(nextResult[3], System.Globalization.CultureInfo.InvariantCulture)
             );
             GameObject g = Instantiate(this.itemPrefabs[System.Convert.ToInt32(nextResult[0])], v, Quaternion.identity);
             if (g.GetComponent<Boom>() != null)

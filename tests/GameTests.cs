@@ -172,10 +172,20 @@ public class GameTests {
 		Assert.Equal("bg/sky", BackgroundManager.instance.bgImage.sprite.name);
 	}
 
+	// Level files use '.' for decimals whatever the device's locale.
+	static void underCommaDecimals(Action load) {
+		var old = System.Globalization.CultureInfo.CurrentCulture;
+		var culture = (System.Globalization.CultureInfo)old.Clone();
+		culture.NumberFormat.NumberDecimalSeparator = ",";
+		culture.NumberFormat.NumberGroupSeparator = ".";
+		System.Globalization.CultureInfo.CurrentCulture = culture;
+		try { load(); } finally { System.Globalization.CultureInfo.CurrentCulture = old; }
+	}
+
 	[Fact]
 	public void loadChallengePlacesItemsAndRegistersOnlyFromTheFirstMatchingComponent() {
 		openStages();
-		StageLoader.instance.loadChallenge(1);
+		underCommaDecimals(() => StageLoader.instance.loadChallenge(1));
 		Assert.Equal("bg/sky", BackgroundManager.instance.bgImage.sprite.name);
 		Assert.Equal(60, Pod.instance.rotationSpeed);
 		var items = Engine.objects.Where(o => o.name.EndsWith("(Clone)")).ToArray();
@@ -188,9 +198,11 @@ public class GameTests {
 	[Fact]
 	public void loadClassicPastLevel34ReusesAnEarlierFile() {
 		openStages();
-		StageLoader.instance.loadClassic(68);
+		underCommaDecimals(() => StageLoader.instance.loadClassic(68));
 		Assert.Equal("bg/desert", BackgroundManager.instance.bgImage.sprite.name);
-		Assert.Equal(3, Engine.objects.Count(o => o.name.EndsWith("(Clone)")));
+		var items = Engine.objects.Where(o => o.name.EndsWith("(Clone)")).ToArray();
+		Assert.Equal(3, items.Length);
+		Assert.Equal("(0, -4.5, 0)", items[2].transform.position.ToString());
 	}
 
 	[Fact]
