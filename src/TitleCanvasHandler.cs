@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using OneSignalPush.MiniJSON;
 using System.Collections.Generic;
 
 public class TitleCanvasHandler : MonoBehaviour

@@ -5,8 +5,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace OneSignalPush.MiniJSON { }
-
 public class OSNotificationPayload {
 	public string title;
 }
