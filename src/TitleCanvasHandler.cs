@@ -256,7 +256,7 @@ public class TitleCanvasHandler : MonoBehaviour
 		// and is checked again on the next start.
 		if (PlayerPrefs.GetInt ("reported_highscore", 0) == 0) {
 			if (Config.getHighScore () != 0) {
-				MyGamePlayService.reportScore ((int)Config.getHighScore ());
+				MyGamePlayService.reportScore (Config.getHighScore ());
 				PlayerPrefs.SetInt ("reported_highscore", 1);
 			}
 		}
@@ -384,7 +384,7 @@ public class TitleCanvasHandler : MonoBehaviour
 	public void ClickShowMode ()
 	{
 		GUISound.instance.playTouch ();
-		selectModePanel.gameObject.SetActive (true);
+		selectModePanel.SetActive (true);
 	}
 
 	//Click Ads cross

@@ -50,7 +50,6 @@ namespace UnityEngine {
 			this.name = name;
 			Engine.objects.Add(this);
 		}
-		public GameObject gameObject => this;
 		public bool activeSelf => active;
 		public void SetActive(bool value) => active = value;
 		public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
