@@ -228,18 +228,18 @@ public class TitleCanvasHandler : MonoBehaviour
 		if (_pushUserID != string.Empty) {
 			Dictionary<string,object> parameters = new Dictionary<string, object> ();
 
-			Dictionary<string,string> mydic_1 = new Dictionary<string, string> ();
-			mydic_1.Add ("en", "FREE Rubies");
+			Dictionary<string,string> headingsDic = new Dictionary<string, string> ();
+			headingsDic.Add ("en", "FREE Rubies");
 
 			Dictionary<string,string> dailyRewardDic = new Dictionary<string, string> ();
 			dailyRewardDic.Add ("en", "Daily Reward is ready to collect!");
 
-			parameters ["headings"] = mydic_1;
+			parameters ["headings"] = headingsDic;
 			parameters ["contents"] = dailyRewardDic;
 
-			List<string> subsribedDevices = new List<string> ();
-			subsribedDevices.Add (_pushUserID);
-			parameters ["include_player_ids"] = subsribedDevices;
+			List<string> subscribedDevices = new List<string> ();
+			subscribedDevices.Add (_pushUserID);
+			parameters ["include_player_ids"] = subscribedDevices;
 			// Delivery is set 86400 seconds (24 hours) after the moment of sending.
 			parameters ["send_after"] = System.DateTime.Now.ToUniversalTime ().AddSeconds (86400d).ToString ("U");
 
