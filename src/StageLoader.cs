@@ -16,18 +16,18 @@ public class StageLoader : MonoBehaviour {
     public void loadChallenge(int challengeIndex = 1)
     {
         // "D1" pads to at least one digit, so 7 gives "7" and 12 gives "12".
-        TextAsset t1 = Resources.Load("challenge/" + challengeIndex.ToString("D1")) as TextAsset;
-        string data = t1.text;
+        TextAsset levelFile = Resources.Load("challenge/" + challengeIndex.ToString("D1")) as TextAsset;
+        string data = levelFile.text;
         // Records are separated by '@'. The first is the header, and each later one is
         // prefabIndex|x|y|z|json.
         string[] result = data.Split("@"[0]);
         // The challenge header holds the background name and the ChallengeSetting JSON, separated
         // by '|'.
-        string[] itemParamas = result[0].Split("|"[0]);
+        string[] headerParams = result[0].Split("|"[0]);
         // adjust bg
-        BackgroundManager.instance.setBg(itemParamas[0]);
+        BackgroundManager.instance.setBg(headerParams[0]);
         // adjust challenge setting
-        JsonUtility.FromJsonOverwrite(itemParamas[1], ChallengeSetting.instance);
+        JsonUtility.FromJsonOverwrite(headerParams[1], ChallengeSetting.instance);
         // adjust pod rotation speed
         Pod.instance.adjustRotationSpeed();
         for (var i = 1; i < result.Length; i++) {
@@ -71,14 +71,14 @@ public class StageLoader : MonoBehaviour {
     }
     public void loadClassic(int levelIndex)
     {
-        int tmpLevelIndex = levelIndex;
+        int fileIndex = levelIndex;
         // Classic levels past 34 reuse existing files: 35 loads 2, 68 loads 1, 69 loads 2.
         if (levelIndex > 34)
         {
-            tmpLevelIndex = levelIndex % 34 + 1;
+            fileIndex = levelIndex % 34 + 1;
         }
-        TextAsset t1 = Resources.Load("classic/" + tmpLevelIndex.ToString("D1")) as TextAsset;
-        string data = t1.text;
+        TextAsset levelFile = Resources.Load("classic/" + fileIndex.ToString("D1")) as TextAsset;
+        string data = levelFile.text;
         // The classic header is only the background name, with no settings JSON.
         string[] result = data.Split("@"[0]);
         // adjust bg
